@@ -1255,10 +1255,12 @@ namespace ZenbeFen.WinForms.Controls {
 						iMsg = ((int) m.WParam) >> 0x10;
 						switch (iMsg) {
 							// Gaining focus arms the kill flag so the selection notification that
-							// comes with focus does not toggle an item.
+							// comes with focus does not toggle an item; returning after the base
+							// procedure keeps the flag past the reset at the end of this method.
 							case NativeMethods.CBN_SETFOCUS:
 								_bKillNextSelect = true;
-								break;
+								base.WndProc(ref m);
+								return;
 							// While the list is dropped down, a selection change captures the
 							// mouse on the list window so the following button-up arrives at
 							// OnDropDownWndProc, which does the toggling; returning here keeps the
