@@ -217,7 +217,7 @@ namespace ZenbeFen.WinForms.Controls {
 						alIndices.Add(base.Items.IndexOf(objItem.Key));
 					} // if ((CheckState) objItem.Value != CheckState.Unchecked)
 				} // foreach
-				return (int[]) ((Array) alIndices.ToArray(typeof(int)));
+				return (int[]) alIndices.ToArray(typeof(int));
 			} // get
 		} // CheckedIndices
 
@@ -447,7 +447,7 @@ namespace ZenbeFen.WinForms.Controls {
 						objAux = base.FilterItemOnProperty(objAux, base.DisplayMember);
 					} // if (IsDataBounded)
 				} else {
-					int iTextLength = (int)(IntPtr) UnsafeNativeMethods.SendMessage(new HandleRef(this, InternalDropDownHandle), NativeMethods.LB_GETTEXTLEN, e.Index, 0);
+					int iTextLength = (int) UnsafeNativeMethods.SendMessage(new HandleRef(this, InternalDropDownHandle), NativeMethods.LB_GETTEXTLEN, e.Index, 0);
 					StringBuilder strItemText = new StringBuilder(iTextLength + 1);
 					UnsafeNativeMethods.SendMessage(new HandleRef(this, InternalDropDownHandle), NativeMethods.LB_GETTEXT, e.Index, strItemText);
 					objAux = strItemText.ToString();
@@ -1225,7 +1225,7 @@ namespace ZenbeFen.WinForms.Controls {
 				// holds it at this index; an out-of-range index leaves the check table unchanged.
 				case NativeMethods.CB_DELETESTRING: {
 					if (!_bSkipRemoveCheckedItems) {
-						int index = ((IntPtr) m.WParam).ToInt32();
+						int index = m.WParam.ToInt32();
 						if ((index >= 0) && (index < base.Items.Count)) {
 							_htCheckedItems.Remove(base.Items[index]);
 							if (IsCheckedStyle) this.InternalUpdateText();
