@@ -792,9 +792,9 @@ namespace ZenbeFen.WinForms.Controls {
 				// The list holds between one row and MaxDropDownItems rows, plus one border pixel
 				// each side; for ItemHeight 15 and 20 items with MaxDropDownItems 8 the height is
 				// 15 * 8 + 2 = 122.
-				int iMinDropWidth = Math.Min(Math.Max(iItemsCount, 1), this.MaxDropDownItems);
+				int iDropDownItems = Math.Min(Math.Max(iItemsCount, 1), this.MaxDropDownItems);
 				SafeNativeMethods.SetWindowPos(new HandleRef(this, InternalDropDownHandle),
-					NativeMethods.NullHandleRef, 0, 0, DropDownWidth, ItemHeight * iMinDropWidth + (1 * 2),
+					NativeMethods.NullHandleRef, 0, 0, DropDownWidth, ItemHeight * iDropDownItems + (1 * 2),
 					NativeMethods.SWP_NOZORDER | NativeMethods.SWP_NOMOVE
 					);
 			} // if (InternalDropDownHandle != IntPtr.Zero)
