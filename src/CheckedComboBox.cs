@@ -465,7 +465,7 @@ namespace ZenbeFen.WinForms.Controls {
 				} // if (iCheckTopOffset + _ciDefaultCheckSize > rc.Height)
 				Rectangle rcCheck = new Rectangle(rc.X + iWndBorder, rc.Y + iCheckTopOffset, _ciDefaultCheckSize, _ciDefaultCheckSize);
 				if (RightToLeft == RightToLeft.Yes) rcCheck.X = rc.X + rc.Width - _ciDefaultCheckSize - iWndBorder;
-				ButtonState buttonState = new ButtonState();
+				ButtonState buttonState = ButtonState.Normal;
 				if (_bFlatCheckBoxes) buttonState |= ButtonState.Flat;
 				if (e.Index < base.Items.Count) {
 					switch (this.GetItemCheckState(e.Index)) {
@@ -488,7 +488,6 @@ namespace ZenbeFen.WinForms.Controls {
 				if (!this.Enabled && (Parent != null)) {
 					clrBkgnd = Parent.BackColor;
 				} // if (!this.Enabled && (null != Parent))
-				Font fontDefault = Font;
 				using (Brush brushFillBkgnd = new SolidBrush(clrBkgnd))
 					e.Graphics.FillRectangle(brushFillBkgnd, rcText);
 				Rectangle rcTextLayout = new Rectangle(rcText.X + 1, rcText.Y + iWndBorder, rcText.Width - 1, rcText.Height - (iWndBorder * 2));
@@ -508,7 +507,7 @@ namespace ZenbeFen.WinForms.Controls {
 					if (RightToLeft == RightToLeft.Yes) sf.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
 					sf.FormatFlags |= StringFormatFlags.NoWrap;
 					using (SolidBrush brushText = new SolidBrush(clrFore))
-						e.Graphics.DrawString(strText, fontDefault, brushText, rcTextLayout, sf);
+						e.Graphics.DrawString(strText, Font, brushText, rcTextLayout, sf);
 				} // using (StringFormat sf = new StringFormat())
 				// The focus frame is drawn around selected items too, so the highlighted row stays
 				// visible without a highlight fill.
@@ -744,8 +743,7 @@ namespace ZenbeFen.WinForms.Controls {
 			if ((index < 0) || (index >= Items.Count)) 
 				throw new ArgumentOutOfRangeException("index");
 			if (base.IsHandleCreated && base.DroppedDown) {
-				NativeMethods.RECT rcItem;
-				rcItem = new NativeMethods.RECT();
+				NativeMethods.RECT rcItem = new NativeMethods.RECT();
 				UnsafeNativeMethods.SendMessage(new HandleRef(this, InternalDropDownHandle), NativeMethods.LB_GETITEMRECT, index, ref rcItem);
 				SafeNativeMethods.InvalidateRect(new HandleRef(this, InternalDropDownHandle), ref rcItem, false);
 			} // if (base.IsHandleCreated && base.DroppedDown)
@@ -762,8 +760,7 @@ namespace ZenbeFen.WinForms.Controls {
 		private Rectangle GetRectFromHandle(IntPtr ptrHandle) {
 			Rectangle rc = Rectangle.Empty;
 			if (IntPtr.Zero != ptrHandle) {
-				NativeMethods.RECT rcWindow;
-				rcWindow = new NativeMethods.RECT();
+				NativeMethods.RECT rcWindow = new NativeMethods.RECT();
 				UnsafeNativeMethods.GetWindowRect(new HandleRef(this, ptrHandle), ref rcWindow);
 				rc = Rectangle.FromLTRB(rcWindow.left, rcWindow.top, rcWindow.right, rcWindow.bottom);
 			} // if (IntPtr.Zero != ptrHandle)
@@ -1128,8 +1125,7 @@ namespace ZenbeFen.WinForms.Controls {
 				case NativeMethods.WM_LBUTTONUP: {
 					// Only the left mouse button is/can be checking an item in a CheckedComboBox.
 
-					NativeMethods.RECT rcDropDown;
-					rcDropDown = new NativeMethods.RECT();
+					NativeMethods.RECT rcDropDown = new NativeMethods.RECT();
 					UnsafeNativeMethods.GetWindowRect(new HandleRef(this, InternalDropDownHandle), ref rcDropDown);
 					// The rectangle is in client coordinates, width and height taken from the
 					// screen rectangle, because the button-up lParam holds client coordinates.
