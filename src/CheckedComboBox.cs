@@ -637,12 +637,12 @@ namespace ZenbeFen.WinForms.Controls {
 		/// <summary>
 		/// Gets a value indicating whether the 
 		/// <see cref="P:System.Windows.Forms.ComboBox.DropDownStyle" /> property
-		/// is set to <see cref="F:System.Windows.Forms.CheckedComboBoxStyle.CheckedDropDownList" />.
+		/// is set to <see cref="F:ZenbeFen.WinForms.Controls.CheckedComboBoxStyle.CheckedDropDownList" />.
 		/// </summary>
 		/// <value>
 		/// <b>true</b> if the 
 		/// <see cref="P:System.Windows.Forms.ComboBox.DropDownStyle" /> property
-		/// is set to <see cref="F:System.Windows.Forms.CheckedComboBoxStyle.CheckedDropDownList" />;
+		/// is set to <see cref="F:ZenbeFen.WinForms.Controls.CheckedComboBoxStyle.CheckedDropDownList" />;
 		/// otherwise, <b>false</b>.
 		/// </value>
 		private bool IsCheckedStyle {
@@ -1151,8 +1151,8 @@ namespace ZenbeFen.WinForms.Controls {
 
 								this.SetCheckStateOnSelChange();
 							} // if (!rc.Contains(pt)) .. else
-						} // if (this.mousePressed) {
-					} // if (this.mouseEvents && !this.ValidationCancelled)
+						} // if (this.InternalMousePressed)
+					} // if (this.InternalMouseEvents && !this.InternalValidationCancelled)
 					this.OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, 
 						NativeMethods.Util.LOWORD(m.LParam), 
 						NativeMethods.Util.HIWORD(m.LParam), 0));
